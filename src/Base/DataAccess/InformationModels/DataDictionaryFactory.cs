@@ -58,7 +58,7 @@ namespace Zentevik.EvvaVex.Private.Base.DataAccess.InformationModels
                     }
                     else
                     {
-                        dictionary.Attributes[uint.Parse(name, NumberStyles.HexNumber, CultureInfo.InvariantCulture)] = value;
+                        dictionary.Tags.Add(uint.Parse(name, NumberStyles.HexNumber, CultureInfo.InvariantCulture));
                     }
                 }
             }
@@ -72,9 +72,9 @@ namespace Zentevik.EvvaVex.Private.Base.DataAccess.InformationModels
         private class DataDictionary : IDataDictionary
         {
             /// <summary>
-            /// The names of the defined attributes, by tag.
+            /// The tags of the defined attributes.
             /// </summary>
-            public readonly Dictionary<uint, string> Attributes = new Dictionary<uint, string>();
+            public readonly HashSet<uint> Tags = new HashSet<uint>();
 
             /// <summary>
             /// Gets or sets the data dictionary id issuer.
@@ -101,7 +101,7 @@ namespace Zentevik.EvvaVex.Private.Base.DataAccess.InformationModels
             /// <returns>True when the tag is defined.</returns>
             public bool IsDefined(uint tag)
             {
-                return this.Attributes.ContainsKey(tag);
+                return this.Tags.Contains(tag);
             }
         }
     }
