@@ -59,8 +59,8 @@ namespace Zentevik.EvvaVex.Private.Services.Config
             catch (UnauthorizedAccessException)
             {
                 // The mutex exists but this account cannot open it with the requested rights, so
-                // it is opened with only ReadPermissions to change its access list.
-                this.namedConfigMutex = Mutex.OpenExisting(this.mutexName, MutexRights.ReadPermissions);
+                // it is opened with only ReadPermissions and ChangePermissions to change its access list.
+                this.namedConfigMutex = Mutex.OpenExisting(this.mutexName, MutexRights.ReadPermissions | MutexRights.ChangePermissions);
 
                 MutexSecurity mutexSecurity = this.namedConfigMutex.GetAccessControl();
                 string userName = Environment.UserDomainName + "\\" + Environment.UserName;
@@ -72,8 +72,9 @@ namespace Zentevik.EvvaVex.Private.Services.Config
                 mutexSecurity.AddAccessRule(rule);
                 this.namedConfigMutex.SetAccessControl(mutexSecurity);
 
-                // The handle is opened again because the first handle only carries ReadPermissions
-                // and cannot wait on or release the mutex.
+                // The handle is closed and opened again because the first handle only carries
+                // ReadPermissions and ChangePermissions and cannot wait on or release the mutex.
+                this.namedConfigMutex.Close();
                 this.namedConfigMutex = Mutex.OpenExisting(this.mutexName, MutexRights.Modify | MutexRights.Synchronize);
             }
         }

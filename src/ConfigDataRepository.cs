@@ -125,9 +125,7 @@ namespace Zentevik.EvvaVex.Private.Services.Config
                     if (initializationData != null)
                     {
                         fileName = GetFileName(initializationData);
-                        // The index file name is stored on the instance as well as passed on to
-                        // Init.
-                        indexFileName = this.dataDictionaryIndexFile = GetDataDictionaryIndexFileName(initializationData);
+                        indexFileName = GetDataDictionaryIndexFileName(initializationData);
                         loggingClassCLSID = GetLoggingClsid(initializationData);
                         restoreOnFailure = GetRestoreOnFailure(initializationData);
                     }
