@@ -38,9 +38,9 @@ namespace Zentevik.EvvaVex.Private.Services.Config
         private string loggingClsid = "Zentevik.EvvaVex.Private.Base.Utilities.Log.Log";
 
         /// <summary>
-        /// CLSID of the logging repository that handles the reported events.
+        /// Attribute id of the CLSID of the logging repository that handles the reported events.
         /// </summary>
-        private uint loggingRepositoryCLSID = 805392389u;
+        private uint loggingClsidAttribute = 805392389u;
 
         /// <summary>
         /// Initializes a new instance of the ConfigDataRepository class
@@ -235,7 +235,7 @@ namespace Zentevik.EvvaVex.Private.Services.Config
             string suppliedCLSID = null;
 
             // The logging CLSID is read as a string attribute through its numeric attribute id.
-            string[] clsidArray = dataObject.GetString(this.loggingRepositoryCLSID);
+            string[] clsidArray = dataObject.GetString(this.loggingClsidAttribute);
             if (clsidArray != null)
             {
                 int arrayLen = clsidArray.Length;
