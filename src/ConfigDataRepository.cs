@@ -151,22 +151,22 @@ namespace Zentevik.EvvaVex.Private.Services.Config
         {
             // Each parameter replaces its default only when it is non-null, so missing entries
             // keep the earlier value.
-            string configurationFileIndexFile = ConfigRepositoryInitParameters.ConfigurationFile;
-            if (configurationFileIndexFile != null)
+            string initParameter = ConfigRepositoryInitParameters.ConfigurationFile;
+            if (initParameter != null)
             {
-                defaultFileName = configurationFileIndexFile;
+                defaultFileName = initParameter;
             }
 
-            configurationFileIndexFile = ConfigRepositoryInitParameters.DataDictionaryIndexFile;
-            if (configurationFileIndexFile != null)
+            initParameter = ConfigRepositoryInitParameters.DataDictionaryIndexFile;
+            if (initParameter != null)
             {
-                this.defaultDataDictionaryIndexFile = configurationFileIndexFile;
+                this.defaultDataDictionaryIndexFile = initParameter;
             }
 
-            configurationFileIndexFile = ConfigRepositoryInitParameters.SimpleLoggingCLSID;
-            if (configurationFileIndexFile != null)
+            initParameter = ConfigRepositoryInitParameters.SimpleLoggingCLSID;
+            if (initParameter != null)
             {
-                this.defaultLoggingClsid = configurationFileIndexFile;
+                this.defaultLoggingClsid = initParameter;
             }
         }
 
