@@ -182,10 +182,9 @@ namespace Zentevik.EvvaVex.Private.Services.Config
             string[] fileNameArray = dataObject.GetString(fileAttribute);
             if (fileNameArray != null)
             {
-                int arrayLen = fileNameArray.Length;
                 // A name is only accepted when the attribute holds exactly one non-null value;
                 // empty or multi-valued arrays fall back to the default.
-                if (arrayLen == 1 && fileNameArray[0] != null)
+                if (fileNameArray.Length == 1 && fileNameArray[0] != null)
                 {
                     suppliedFileName = fileNameArray[0];
                 }
@@ -212,8 +211,7 @@ namespace Zentevik.EvvaVex.Private.Services.Config
             string[] fileNameArray = dataObject.GetString(dataDictionaryIndexFileAttribute);
             if (fileNameArray != null)
             {
-                int arrayLen = fileNameArray.Length;
-                suppliedFileName = arrayLen == 1 && fileNameArray[0] != null ? fileNameArray[0] : null;
+                suppliedFileName = fileNameArray.Length == 1 && fileNameArray[0] != null ? fileNameArray[0] : null;
             }
 
             if (suppliedFileName == null)
@@ -238,8 +236,7 @@ namespace Zentevik.EvvaVex.Private.Services.Config
             string[] clsidArray = dataObject.GetString(this.loggingClsidAttribute);
             if (clsidArray != null)
             {
-                int arrayLen = clsidArray.Length;
-                if (arrayLen == 1 && clsidArray[0] != null)
+                if (clsidArray.Length == 1 && clsidArray[0] != null)
                 {
                     suppliedCLSID = clsidArray[0];
                 }
@@ -263,9 +260,7 @@ namespace Zentevik.EvvaVex.Private.Services.Config
         {
             // A missing attribute yields 1, so restore on failure defaults to true; any value
             // other than 1 turns it off.
-            uint useRestoreValue = DAIUtil.GetUInt16Value(dataObject, restoreOnFailureAttribute, (ushort)1);
-
-            return useRestoreValue == 1;
+            return DAIUtil.GetUInt16Value(dataObject, restoreOnFailureAttribute, 1) == 1;
         }
 
         /// <summary>
