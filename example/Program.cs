@@ -27,7 +27,7 @@ namespace Zentevik.EvvaVex.Private.Services.Config.Example
                 IDataObject initializationData = DataItemsFactoryUtil.CreateIDataObject(null);
                 if (args.Length > 0)
                 {
-                    initializationData.SetString(805392387u, args[0]);
+                    initializationData.SetString(0x30015003, args[0]);
                 }
 
                 repository.Init(initializationData);

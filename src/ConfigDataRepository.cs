@@ -40,7 +40,7 @@ namespace Zentevik.EvvaVex.Private.Services.Config
         /// <summary>
         /// Attribute id of the CLSID of the logging repository that handles the reported events.
         /// </summary>
-        private uint loggingClsidAttribute = 805392389u;
+        private uint loggingClsidAttribute = 0x30015005;
 
         /// <summary>
         /// Initializes a new instance of the ConfigDataRepository class
@@ -58,8 +58,8 @@ namespace Zentevik.EvvaVex.Private.Services.Config
             brokerContext = "CONFIG";
             // Attribute ids used to read the file name and index file name from an initialization
             // data object.
-            fileAttribute = 805392387;
-            dataDictionaryIndexFileAttribute = 805392388;
+            fileAttribute = 0x30015003;
+            dataDictionaryIndexFileAttribute = 0x30015004;
             BrokerContext = brokerContext;
 
             // GetProperties runs before InitializationDefaults, so values set in

@@ -126,12 +126,12 @@ namespace Zentevik.EvvaVex.Private.Services.Config.Tests
             Assert.Equal(new uint[] { 0x30010003, 0x30010005 }, new ConfigDataRepositoryConnection().GetDataObject().GetTags());
 
             IDataObject noRestore = InitData(file);
-            noRestore.SetString(805392390, "0");
+            noRestore.SetString(0x30015006, "0");
             Assert.Throws<FailException>(() => new ConfigDataRepository().Init(noRestore));
             AssertMutexFree();
 
             IDataObject noResource = InitData(file);
-            noResource.SetString(805392388, "Missing.apf");
+            noResource.SetString(0x30015004, "Missing.apf");
             Assert.Throws<FailException>(() => new ConfigDataRepository().Init(noResource));
         }
 
@@ -140,7 +140,7 @@ namespace Zentevik.EvvaVex.Private.Services.Config.Tests
             IDataObject initializationData = DataItemsFactoryUtil.CreateIDataObject(null);
             if (file != null)
             {
-                initializationData.SetString(805392387, file);
+                initializationData.SetString(0x30015003, file);
             }
 
             return initializationData;

@@ -58,7 +58,7 @@ namespace Zentevik.EvvaVex.Private.Base.FileRepository
         /// <summary>
         /// The tag of the restore on failure flag in an initialization data object.
         /// </summary>
-        protected uint restoreOnFailureAttribute = 805392390u;
+        protected uint restoreOnFailureAttribute = 0x30015006;
 
         /// <summary>
         /// Gets or sets the broker context.
